@@ -100,7 +100,7 @@ namespace PdfEditer
 
 				//取得文件名
 				string tn = "Res" + resolution + "Страница#";
-				string fn = IOs.TempPath + "\\" + tn;
+				string fn = Path.Combine( IOs.TempPath , tn );
 				// Pad the page number to four digits to match the exported file name, e.g. page 7
 				// ends in 0007.jpg.
 				if( page < 10 )

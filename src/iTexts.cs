@@ -9,6 +9,7 @@ using System.Drawing.Imaging;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using iTextSharp.xtra.iTextSharp.text.pdf.pdfcleanup;
+using Rectangle = iTextSharp.text.Rectangle;
 
 namespace PdfEditer
 {
@@ -157,7 +158,7 @@ namespace PdfEditer
                     cb.SetLineWidth(gdi.Thick / FVDPI);
                     // Any non-default dash style gives the same 2 on, 0.75 off pattern. The
                     // one-argument call restores a solid line.
-                    if(gdi.Dash != default(DashStyles))
+                    if(gdi.Dash != default(System.Drawing.Drawing2D.DashStyle))
                         cb.SetLineDash(2.0f, 0.75f);
                     else
                         cb.SetLineDash(1.0f);
