@@ -219,9 +219,9 @@ namespace PdfEditer
                 PdfImportedPage importedPage = writer.GetImportedPage(reader, i);
                 // Edits are indexed from 0, while PDF pages start at 1.
                 EditPage ep = GetEditPage(pageLs, atOtherLs, i - 1);
-                int rotate = reader.GetPageRotation(i);
-                // Around adds rotation in the opposite direction to /Rotate. For example, /Rotate
-                // 90 with Around 90 gives 360 % 360 = 0.
+                // The templates below turn counter-clockwise, /Rotate and Around turn clockwise as
+                // the view shows them. For example, /Rotate 90 with Around 90 gives 270 + 270 = 180.
+                int rotate = (360 - reader.GetPageRotation(i)) % 360;
                 switch (ep.Around)
                 {
                     case 270:
@@ -259,7 +259,7 @@ namespace PdfEditer
                 }
                 // Set before drawing so that redaction areas carry this page's number.
                 iPagenum=i;
-                WriteEditePage(doc, cb, psa, ep);
+                WriteEditePage(doc, cb, rotate % 180 == 90 ? new Rectangle(0, 0, psa.Height, psa.Width) : psa, ep);
             }
             // Closing flushes the document into ms, so ms must be read only after this.
             doc.Close();
