@@ -98,9 +98,10 @@ namespace PdfEditer
 					CurThick = 20;
 					CurColor = Color.Black;
 					break;
-					// The eraser keeps the current color and changes only the thickness.
+					// The eraser paints in the page's background color.
 					case UserCtlType.DrawRubber:
 					CurThick = 20;
+					CurColor = backColor;
 					break;
 					case UserCtlType.DrawPen:
 					case UserCtlType.DrawLine:

@@ -75,11 +75,12 @@ namespace PdfEditer.Tests
             Assert.Equal(new Point(200, 450), line.P2);
             Assert.Equal(new Rectangle(100, 500, 100, 50), Assert.IsType<GdiRectangle>(objs[4]).Bounds);
             Assert.Equal(new Rectangle(100, 600, 100, 50), Assert.IsType<GdiEllipse>(objs[5]).Bounds);
-            // On screen: the black brush squares, the white-out over the blue page.
+            // On screen: the black brush squares, the white eraser and white-out over the blue page.
             Pool.CurObj = null;
             Bitmap view = new Bitmap(Pool.EditerCtl.Width, Pool.EditerCtl.Height);
             Pool.EditerCtl.Controls[0].DrawToBitmap(view, new Rectangle(Point.Empty, view.Size));
             Assert.True(Near(view.GetPixel(150, 225), Color.Black));
+            Assert.True(Near(view.GetPixel(150, 325), Color.White));
             Assert.True(Near(view.GetPixel(150, 525), Color.White));
             Assert.True(Near(view.GetPixel(150, 575), Color.Blue));
         }

@@ -53,7 +53,7 @@ namespace PdfEditer.Tests
             Assert.Equal(Color.Red, Pool.CurColor);
             Pool.CtlType = UserCtlType.DrawRubber;
             Assert.Equal(20, Pool.CurThick);
-            Assert.Equal(Color.Red, Pool.CurColor);
+            Assert.Equal(Pool.backColor, Pool.CurColor);
             Pool.CtlType = UserCtlType.DrawPen;
             Assert.Equal(2, Pool.CurThick);
             Pool.CtlType = UserCtlType.DrawBrush;
