@@ -436,6 +436,7 @@ namespace PdfEditer
 			//删除对象
 			for( int i = 0; i < EditPageList.Count; i++ )
 				EditPageList[i].Objs.Remove( obj );
+			ShowAtOtherList.Remove( obj );
 			//删除列表
 			if( ObjLsCtl != null )
 				ObjLsCtl.DelObj( obj );

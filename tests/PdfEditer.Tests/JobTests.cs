@@ -170,9 +170,12 @@ namespace PdfEditer.Tests
             rows.Items[1].Selected = true;
             Assert.Same(objs[1], Pool.CurObj);
             GdiObj second = Pool.CurGdi;
+            // Shown on every page, then deleted: a page opened afterwards does not get it back.
+            Item("tsbtOther").PerformClick();
             Call(Pool.ObjLsCtl, "lblDelete_LinkClicked", null, null);
             Assert.DoesNotContain(second, objs);
             Assert.Equal(2, rows.Items.Count);
+            Assert.DoesNotContain(second, Pool.GetEditPage(1).Objs);
 
             Answer(f => f.DialogResult = DialogResult.Yes);
             Call(Pool.ObjLsCtl, "lbDelAll_LinkClicked", null, null);
