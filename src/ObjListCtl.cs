@@ -174,13 +174,13 @@ namespace PdfEditer
         private void lvList_SelectedIndexChanged(object sender, EventArgs e)
         {
 
-            // The row index is used as the index into editPage.Objs, so rows must stay in the same
-            // order as Objs.
+            // Rows hold only Gdi objects, so the row's ID (its first column) finds the object in
+            // editPage.Objs.
             if (lockcode)
                 if (lvList.SelectedItems.Count == 0 || editPage == null)
                     Pool.CurObj = null;
                 else
-                    Pool.CurObj = editPage.Objs[lvList.SelectedItems[0].Index];
+                    Pool.CurObj = editPage.GetObj(lvList.SelectedItems[0].Text);
         }
 
         private void lbDelAll_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
@@ -203,11 +203,11 @@ namespace PdfEditer
             if (Pool.CurObj != null)
             {
                 Pool.DelObj(Pool.CurObj);
-                // After deletion, the object at the last row's position becomes current.
+                // After deletion, the object in the last row becomes current.
                 if (lvList.SelectedItems.Count == 0 || editPage == null)
                     Pool.CurObj = null;
                 else
-                    Pool.CurObj = editPage.Objs[lvList.Items.Count - 1];
+                    Pool.CurObj = editPage.GetObj(lvList.Items[lvList.Items.Count - 1].Text);
             }
         }
         #endregion

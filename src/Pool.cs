@@ -392,13 +392,12 @@ namespace PdfEditer
 				//得到编辑页
 				if( CurPageIdx < 0 )
 					return null;
-				// Unlike GetEditPage, this never creates a page. It returns null while the current
-				// page has no EditPage.
+				// A current page that has no EditPage yet gets one through GetEditPage.
 				for( int i = 0; i < EditPageList.Count; i++ )
 					if( EditPageList[i].PageNum == CurPageIdx )
 						return EditPageList[i];
 
-				return null;
+				return GetEditPage( CurPageIdx );
 			}
 		}
 

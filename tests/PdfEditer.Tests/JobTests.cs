@@ -166,15 +166,18 @@ namespace PdfEditer.Tests
             foreach (int y in new[] { 100, 300, 500 })
                 Draw(UserCtlType.DrawEllipse, 100, y, 200, y + 50);
             var objs = Pool.CurEditPage.Objs;
+            // A non-Gdi object first on the page has no row, so rows and objects differ by one.
+            objs.Insert(0, new GdiRectangle { PdfType = PdfObjTypes.Comment });
             ListView rows = Rows(Pool.ObjLsCtl);
             rows.Items[1].Selected = true;
-            Assert.Same(objs[1], Pool.CurObj);
+            Assert.Same(objs[2], Pool.CurObj);
             GdiObj second = Pool.CurGdi;
             // Shown on every page, then deleted: a page opened afterwards does not get it back.
             Item("tsbtOther").PerformClick();
             Call(Pool.ObjLsCtl, "lblDelete_LinkClicked", null, null);
             Assert.DoesNotContain(second, objs);
             Assert.Equal(2, rows.Items.Count);
+            Assert.Same(objs.Last(), Pool.CurObj);
             Assert.DoesNotContain(second, Pool.GetEditPage(1).Objs);
 
             Answer(f => f.DialogResult = DialogResult.Yes);
