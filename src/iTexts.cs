@@ -200,8 +200,8 @@ namespace PdfEditer
             return ret;
         }
         /// <summary>
-        /// The whole output is built in memory, then written over DesFile. The method returns true
-        /// whenever no exception escapes.
+        /// The whole output is built in memory, then written over DesFile. The method returns false
+        /// when the redaction step fails, otherwise true whenever no exception escapes.
         /// </summary>
         public static bool SaveFile(string srcFile, string DesFile, List<EditPage> pageLs, List<PdfObj> atOtherLs)
         {
@@ -273,12 +273,14 @@ namespace PdfEditer
                 string TempPathSrc = "tmpxPDF" + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString() + DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + DateTime.Now.Second.ToString() + ".tmp";
                 string TempPath = IOs.TempPath2 + "\\TestPDF" + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString() + DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + DateTime.Now.Second.ToString() + ".tmp";
                 // Outside the try, so TempPath2 must exist. If anything in the try throws, DesFile
-                // keeps the output written above, without redaction.
+                // keeps the output written above, without redaction, and false is returned.
                 File.Copy(DesFile, IOs.TempPath2 + "\\" + TempPathSrc, true);
+                System.IO.Stream fs = null, os = null;
                 try
                 {
-                    iTextSharp.text.pdf.PdfReader readerS = new iTextSharp.text.pdf.PdfReader(new System.IO.FileStream(IOs.TempPath2 + "\\" + TempPathSrc, System.IO.FileMode.Open));
-                    System.IO.Stream os = new System.IO.FileStream(TempPath, System.IO.FileMode.Create);
+                    fs = new System.IO.FileStream(IOs.TempPath2 + "\\" + TempPathSrc, System.IO.FileMode.Open);
+                    iTextSharp.text.pdf.PdfReader readerS = new iTextSharp.text.pdf.PdfReader(fs);
+                    os = new System.IO.FileStream(TempPath, System.IO.FileMode.Create);
                     PdfStamper stpdr = new PdfStamper(readerS, os);
                     iTextSharp.xtra.iTextSharp.text.pdf.pdfcleanup.PdfCleanUpProcessor cleaner = new iTextSharp.xtra.iTextSharp.text.pdf.pdfcleanup.PdfCleanUpProcessor(cleanUpLocs, stpdr);
                     cleaner.CleanUp();
@@ -288,6 +290,12 @@ namespace PdfEditer
                 }
                 catch
                 {
+                    return false;
+                }
+                finally
+                {
+                    if (fs != null) fs.Close();
+                    if (os != null) os.Close();
                 }
             }
             return true;
@@ -299,6 +307,7 @@ namespace PdfEditer
         {
             PdfReader reader = new PdfReader(srcFile);
             int rotate = reader.GetPageRotation(ipage + 1);
+            reader.Close();
             return rotate;
         }
     }
