@@ -99,6 +99,7 @@ namespace PdfEditer
                 Graphics gr = Graphics.FromImage(imgtmp);
                 gr.DrawImage(img, rcTmp);
                 gr.Save();
+                gr.Dispose();
                 img.Dispose();
 
                 Pool.PageLsCtl.SetPageImage(PageIndex, imgtmp);
@@ -606,12 +607,12 @@ namespace PdfEditer
             if (obj.CanMove)
                 if (obj.CanResize)
                 {
-                    g.FillRectangle(new SolidBrush(Color.FromArgb(50, 0, 255, 0)), obj.Bounds);
-                    g.FillRectangle(new SolidBrush(Color.FromArgb(255, 0, 0)), new Rectangle(obj.Bounds.Right - GdiObj.HandSize, obj.Bounds.Bottom - GdiObj.HandSize, GdiObj.HandSize, GdiObj.HandSize));
-                    g.DrawRectangle(new Pen(Color.Blue, 1), new Rectangle(obj.Bounds.Right - GdiObj.HandSize, obj.Bounds.Bottom - GdiObj.HandSize, GdiObj.HandSize, GdiObj.HandSize));
+                    using (SolidBrush b = new SolidBrush(Color.FromArgb(50, 0, 255, 0))) g.FillRectangle(b, obj.Bounds);
+                    g.FillRectangle(Brushes.Red, new Rectangle(obj.Bounds.Right - GdiObj.HandSize, obj.Bounds.Bottom - GdiObj.HandSize, GdiObj.HandSize, GdiObj.HandSize));
+                    g.DrawRectangle(Pens.Blue, new Rectangle(obj.Bounds.Right - GdiObj.HandSize, obj.Bounds.Bottom - GdiObj.HandSize, GdiObj.HandSize, GdiObj.HandSize));
                 }
                 else
-                    g.FillRectangle(new SolidBrush(Color.FromArgb(50, 255, 0, 0)), obj.Bounds);
+                    using (SolidBrush b = new SolidBrush(Color.FromArgb(50, 255, 0, 0))) g.FillRectangle(b, obj.Bounds);
 
             int Limit = 50;
             // Dashed frame centred on the object, at least 50 on each side, e.g. bounds (10, 10,
@@ -626,6 +627,7 @@ namespace PdfEditer
             Pen p = new Pen(Color.Blue, 1);
             p.DashStyle = System.Drawing.Drawing2D.DashStyle.DashDot;
             g.DrawRectangle(p, rc);
+            p.Dispose();
         }
 
 
@@ -677,7 +679,8 @@ namespace PdfEditer
                         // A 100×100 box centred on the pointer.
                         Rectangle rc2 = new Rectangle(Pool.CurLocation.X - 50, Pool.CurLocation.Y - 50, 100, 100);
                         g.DrawRectangle(p3, rc2);
-                        g.DrawString("Добавить\r\nизображение", this.Font, new SolidBrush(Color.Blue), rc2, Pool.sfCenter);
+                        g.DrawString("Добавить\r\nизображение", this.Font, Brushes.Blue, rc2, Pool.sfCenter);
+                        p3.Dispose();
                         break;
                     case UserCtlType.DrawBrush:
                     case UserCtlType.DrawRubber:
@@ -688,9 +691,9 @@ namespace PdfEditer
                         Rectangle rc = new Rectangle(Pool.CurLocation.X - Pool.CurThick / 2,
                             Pool.CurLocation.Y - Pool.CurThick / 2, Pool.CurThick, Pool.CurThick);
 
-                        e.Graphics.FillRectangle(new SolidBrush(c), rc);
+                        using (SolidBrush b = new SolidBrush(c)) e.Graphics.FillRectangle(b, rc);
 
-                        Pen p2 = new Pen(Color.Black, 1);
+                        Pen p2 = Pens.Black;
                         e.Graphics.DrawRectangle(p2, rc);
                         break;
                 }

@@ -119,6 +119,7 @@ namespace PdfEditer
 
                     g.DrawImage(img1, rc);
                     g.Save();
+                    g.Dispose();
                     img1.Dispose();
 
                     // When a slot is reused, its old page goes back to the placeholder and is
