@@ -18,8 +18,8 @@ namespace PdfEditer
         /// </summary>
         public List<PdfObj> Objs;
 
-        public float float_0;//X分辨率
-        public float float_1;//Y分辨率
+        public float XResolution;//X分辨率
+        public float YResolution;//Y分辨率
 
         /// <summary>
         /// 旋转角度
@@ -34,8 +34,8 @@ namespace PdfEditer
             get
             {
                 // Returns -1 when the X and Y resolutions differ.
-                if (float_0 == float_1)
-                    return float_0;
+                if (XResolution == YResolution)
+                    return XResolution;
                 else
                     return -1;
             }
@@ -99,8 +99,8 @@ namespace PdfEditer
             PageNum = -1;
             Objs = new List<PdfObj>();
             // Both resolutions default to 1 until a page image sets them.
-            float_0 = 1;
-            float_1 = 1;
+            XResolution = 1;
+            YResolution = 1;
             Around = 0;
         }
 

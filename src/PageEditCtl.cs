@@ -155,8 +155,8 @@ namespace PdfEditer
             {
                 // A page without an image gets zero size and a resolution of 1 on both axes.
                 this.Size = new Size(0, 0);
-                Page.float_0 = 1.0F;
-                Page.float_1 = 1.0F;
+                Page.XResolution = 1.0F;
+                Page.YResolution = 1.0F;
             }
             else
             {
@@ -178,8 +178,8 @@ namespace PdfEditer
 
                 this.Size = BackImg.Size;
                 // Resolution is kept per axis. EditPage.Resolution reports -1 when the two differ.
-                Page.float_0 = BackImg.HorizontalResolution;
-                Page.float_1 = BackImg.VerticalResolution;
+                Page.XResolution = BackImg.HorizontalResolution;
+                Page.YResolution = BackImg.VerticalResolution;
             }
         }
 

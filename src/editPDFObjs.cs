@@ -25,7 +25,7 @@ namespace PdfEditer
         /// <summary>
         /// ID的自动计数器
         /// </summary>
-        public static int int_0 = 0;
+        public static int IdCounter = 0;
         /// <summary>
         /// Pdf编辑器的对象ID
         /// </summary>
@@ -75,7 +75,7 @@ namespace PdfEditer
         {
             // Each new object takes the next counter value, giving IDs such as OBJ0 and OBJ1. The
             // counter is shared by all subclasses.
-            ID = "OBJ" + (int_0++);
+            ID = "OBJ" + (IdCounter++);
         }
 
 
