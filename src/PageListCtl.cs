@@ -16,12 +16,12 @@ namespace PdfEditer
         #region new
         public static Size imgSize = new Size(80, 80);
         /// <summary>
-        /// CTL maps each image-list slot to the page that uses it, with -1 for an empty slot. Slot
-        /// 0 is the placeholder, and slots 1 to Num-1 are reused in turn.
+        /// SlotPage maps each image-list slot to the page that uses it, with -1 for an empty slot. Slot
+        /// 0 is the placeholder, and slots 1 to SlotCount-1 are reused in turn.
         /// </summary>
-        readonly int Num = 100;
-        int[] CTL = null;
-        int CtlIdx = 1;
+        readonly int SlotCount = 100;
+        int[] SlotPage = null;
+        int SlotIdx = 1;
         bool checkItemSelChange = true;
         bool UpdImgLoopState = false;
         bool StopImgUpd = false;
@@ -49,9 +49,9 @@ namespace PdfEditer
             imageList1.Images.Clear();
             imageList1.ImageSize = imgSize;
 
-                CTL = new int[Num];
-                for (int i = 0; i < CTL.Length; i++) CTL[i] = -1;
-                CtlIdx = 1;
+                SlotPage = new int[SlotCount];
+                for (int i = 0; i < SlotPage.Length; i++) SlotPage[i] = -1;
+                SlotIdx = 1;
                 Bitmap bmp = IOs.GetImgPage();
                 // Slot 0 must exist even when the picture is missing, because every new item uses
                 // ImageIndex 0.
@@ -124,21 +124,21 @@ namespace PdfEditer
 
                     // When a slot is reused, its old page goes back to the placeholder and is
                     // rendered again when it becomes visible.
-                    if (CTL[CtlIdx] >= 0)
+                    if (SlotPage[SlotIdx] >= 0)
                     {
-                        lvList.Items[CTL[CtlIdx]].ImageIndex = 0;
-                        imageList1.Images[CtlIdx] = img;
+                        lvList.Items[SlotPage[SlotIdx]].ImageIndex = 0;
+                        imageList1.Images[SlotIdx] = img;
                     }
                     else
                         imageList1.Images.Add(img);
 
-                    CTL[CtlIdx] = lis[i].Index;
-                    lis[i].ImageIndex = CtlIdx;
+                    SlotPage[SlotIdx] = lis[i].Index;
+                    lis[i].ImageIndex = SlotIdx;
 
-                    CtlIdx++;
-                    // Wraps to 1, never 0, so the placeholder is kept. At most Num-1 thumbnails
+                    SlotIdx++;
+                    // Wraps to 1, never 0, so the placeholder is kept. At most SlotCount-1 thumbnails
                     // are held.
-                    if (CtlIdx >= CTL.Length) CtlIdx = 1;
+                    if (SlotIdx >= SlotPage.Length) SlotIdx = 1;
                 }
             }
             catch (Exception) { }
@@ -162,13 +162,13 @@ namespace PdfEditer
             }
         }
         /// <summary>
-        /// Only a page that currently owns a slot is updated. Slot 0 never matches, since CTL[0]
+        /// Only a page that currently owns a slot is updated. Slot 0 never matches, since SlotPage[0]
         /// stays -1.
         /// </summary>
         public void SetPageImage(int num, Bitmap map)
         {
-            for (int i = 0; i < CTL.Length; i++)
-                if (CTL[i] == num && imageList1.Images.Count > i)
+            for (int i = 0; i < SlotPage.Length; i++)
+                if (SlotPage[i] == num && imageList1.Images.Count > i)
                 {
                     imageList1.Images[i] = map;
                     lvList.Invalidate();
