@@ -32,8 +32,7 @@ namespace PdfEditer
                     string path = ImgPath + "\\" + name + "." + imgType[i];
                     if (File.Exists(path))
                     {
-                        Bitmap img = new Bitmap(path);
-                        return img;
+                        return new Bitmap(path);
                     }
                 }
             }

@@ -618,7 +618,7 @@ namespace PdfEditer
             // Dashed frame centred on the object, at least 50 on each side, e.g. bounds (10, 10,
             // 20, 30) give (-5, 0, 50, 50).
             Rectangle rc = new Rectangle(obj.Bounds.X + obj.Bounds.Width / 2, obj.Bounds.Y + obj.Bounds.Height / 2, obj.Bounds.Width, obj.Bounds.Height);
-            if (rc.Width < 50) rc.Width = Limit;
+            if (rc.Width < Limit) rc.Width = Limit;
             if (rc.Height < Limit) rc.Height = Limit;
             rc.X -= rc.Width / 2;
             rc.Y -= rc.Height / 2;
@@ -693,8 +693,7 @@ namespace PdfEditer
 
                         using (SolidBrush b = new SolidBrush(c)) e.Graphics.FillRectangle(b, rc);
 
-                        Pen p2 = Pens.Black;
-                        e.Graphics.DrawRectangle(p2, rc);
+                        e.Graphics.DrawRectangle(Pens.Black, rc);
                         break;
                 }
 

@@ -32,7 +32,7 @@ namespace PdfEditer
         static int iPagenum=0;
         public static void changeFV(int FVDPI)
         {
-            iTexts.FVDPI = FVDPI*1.0f;
+            iTexts.FVDPI = FVDPI;
         }
         /// <summary>
         /// Maps a view point to PDF space and flips Y, because the view grows downward and PDF
@@ -42,8 +42,8 @@ namespace PdfEditer
         public static Rectangle CnvtCoord(Rectangle ps,Point pnt)
         {
             Rectangle re = new Rectangle(0, 0);
-            re.Left = pnt.X *1.0f/ FVDPI;
-            re.Bottom = ps.Height - pnt.Y *1.0f/ FVDPI;
+            re.Left = pnt.X / FVDPI;
+            re.Bottom = ps.Height - pnt.Y / FVDPI;
             return re;
         }
         /// <summary>
@@ -53,10 +53,10 @@ namespace PdfEditer
         public static Rectangle CnvtCoord(Rectangle ps, System.Drawing.Rectangle rect)
         {
             Rectangle re = new Rectangle(0, 0);
-            re.Left = rect.Left * 1.0f / FVDPI;
-            re.Bottom = ps.Height - rect.Bottom * 1.0f / FVDPI;
-            re.Right = re.Left+rect.Width * 1.0f / FVDPI;
-            re.Top = re.Bottom + rect.Height * 1.0f / FVDPI;
+            re.Left = rect.Left / FVDPI;
+            re.Bottom = ps.Height - rect.Bottom / FVDPI;
+            re.Right = re.Left+rect.Width / FVDPI;
+            re.Top = re.Bottom + rect.Height / FVDPI;
             return re;
         }
         public static void WriteImage(PdfContentByte cb, Rectangle ps, GdiImage gdi)
